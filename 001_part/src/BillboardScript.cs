@@ -1,0 +1,9 @@
+[System.Serializable]
+public class BillboardScript : UnityEngine.MonoBehaviour {
+    public BillboardScript() {}
+    public void LateUpdate() {
+        // Runs after Update so the facing uses the camera position from this frame, not one frame
+        // behind.
+        this.transform.LookAt((UnityEngine.Camera.main as UnityEngine.Camera).transform.position, this.transform.up);
+    }
+}

@@ -1,0 +1,11 @@
+[System.Serializable]
+public partial class PlanetRotateScript : UnityEngine.MonoBehaviour {
+    public PlanetRotateScript() {
+        speed = 1;
+    }
+    public void Update() {
+        // Speed is in degrees per second about the local up axis; speed 1 gives one full turn
+        // every 360 seconds.
+        this.transform.Rotate(new UnityEngine.Vector3(UnityEngine.Vector3.up.x, UnityEngine.Vector3.up.y, UnityEngine.Vector3.up.z) * UnityEngine.Time.deltaTime * (float)(speed));
+    }
+}

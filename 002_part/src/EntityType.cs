@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// UNKNOWN is first, so it is the default, zero value.
+/// </summary>
+public enum EntityType
+{
+	UNKNOWN,
+	PLAYER,
+	ENEMY,
+	NPC
+}
