@@ -1,5 +1,7 @@
 [System.Serializable]
 public partial class DragTransform : UnityEngine.MonoBehaviour {
+    public UnityEngine.Color mouseOverColor;
+    public UnityEngine.Color originalColor;
     public DragTransform() {
         mouseOverColor = UnityEngine.Color.blue;
     }

@@ -1,5 +1,6 @@
 [System.Serializable]
 public partial class PlanetRotateScript : UnityEngine.MonoBehaviour {
+    public float speed;
     public PlanetRotateScript() {
         speed = 1;
     }

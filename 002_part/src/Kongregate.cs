@@ -26,7 +26,7 @@ public class Kongregate : MonoBehaviour
 			{
 				// The page request is asynchronous, so this call still returns the cached value,
 				// which is -1 until an ID has been stored.
-				Application.ExternalEval( "kongregateUnitySupport.getUnityObject().SendMessage('Kongregate', 'SetUserID', kongregate.services.getUserId())" );
+				Application.ExternalEval( "kongregateUnitySupport.getUnityObject().SendMessage('Kongregate', 'SetUserId', kongregate.services.getUserId())" );
 			}
 			return _userId;
 		}
@@ -54,8 +54,9 @@ public class Kongregate : MonoBehaviour
 
 	public static string GameAuthorizationToken {
 		get { 
-			// Populates _gameAuthorizationToken on next Update.
-			Application.ExternalEval( "kongregateUnitySupport.getUnityObject().SendMessage('Kongregate', 'SetGameAuthorization', kongregate.services.getGameAuthToken())" );
+			// The page's reply sets _gameAuthorizationToken through SetGameAuthorizationToken, so this
+			// call still returns the cached value.
+			Application.ExternalEval( "kongregateUnitySupport.getUnityObject().SendMessage('Kongregate', 'SetGameAuthorizationToken', kongregate.services.getGameAuthToken())" );
 			return _gameAuthorizationToken; }
 	}
 

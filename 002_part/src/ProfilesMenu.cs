@@ -69,7 +69,7 @@ public class ProfilesMenu : BaseWidget {
 		int x = (int)(Screen.width - (itemSize.x + deleteSize.x)) / 2;
 		int y = 0;
 		foreach(Profile profile in ProfileManager.Instance.Profiles) {
-			if(profile.gender == Gender.MALE) {
+			if(profile.gender == ProfileGender.MALE) {
 				if(GUI.Button(new Rect(x,y,itemSize.x,itemSize.y), string.Empty, male)) {
 					ProfileManager.ActiveProfile = profile;
 					Application.LoadLevel("main");

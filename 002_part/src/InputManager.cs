@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class InputManager {
+	public static int touchCount {
+		get { return Input.touchCount; }
+	}
+}
