@@ -31,5 +31,34 @@ public abstract class GameTest {
         HttpServiceManager.Instance.PrivateKey = Key;
     }
 
+    // A name of its own for each test: the score service is shared.
+    protected static string Name(string name) => name + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+
     protected static bool Shown(string text) => EngineHost.Drawn.Contains(text);
+
+    protected static void TypeInto(float x, float y, string text) {
+        EngineHost.Mouse(x, y, false);
+        EngineHost.Type(text);
+        EngineHost.Frame();
+    }
+
+    // Sends a score service request through HttpServiceAction and waits for the reply it hands on.
+    protected static WWW Request(System.Action<GameObject, string> send) {
+        Receiver receiver = new GameObject("receiver").AddComponent<Receiver>();
+        send(receiver.gameObject, "reply");
+        Assert.True(EngineHost.RunUntil(() => receiver.www != null));
+        return receiver.www;
+    }
+
+    protected static LoginResponse CreateAndLogIn(string user, string pass) {
+        Request((o, m) => HttpServiceAction.createUserAction(user, pass, o, m));
+        LoginResponse login = new LoginResponse();
+        login.Load(Request((o, m) => HttpServiceAction.loginAction(user, pass, o, m)).text);
+        return login;
+    }
+
+    class Receiver : MonoBehaviour {
+        public WWW www;
+        void reply(WWW reply) => www = reply;
+    }
 }
