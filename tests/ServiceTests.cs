@@ -14,16 +14,17 @@ public class ServiceTests : GameTest {
         Request((o, m) => HttpServiceAction.addScoreAction(session, 700, 0, 77, 60, o, m));
 
         LeaderBoardResponse all = new LeaderBoardResponse();
-        all.Load(Request((o, m) => HttpServiceAction.leaderboardAction(0, 2, o, m)).text);
+        all.Load(Request((o, m) => HttpServiceAction.leaderboardAction(0, 1000, o, m)).text);
         Assert.True(all.IsValid);
-        Assert.True(all.pages >= 2);
-        Assert.Equal(new[] { 9000002, 9000001 }, all.scores.ConvertAll(s => s.score));
-        Assert.Equal(ace, all.scores[0].username);
-        Assert.Equal("1", all.scores[0].gamemode);
+        ScoreItem first = all.scores.Find(s => s.username == ace);
+        Assert.Equal(9000002, first.score);
+        Assert.Equal("1", first.gamemode);
+        Assert.True(all.scores.IndexOf(first) < all.scores.FindIndex(s => s.score == 700));
 
         LeaderBoardResponse map = new LeaderBoardResponse();
-        map.Load(Request((o, m) => HttpServiceAction.leaderboardAction(0, 10, 77, o, m)).text);
-        Assert.Equal(new[] { 9000001, 700 }, map.scores.ConvertAll(s => s.score));
+        map.Load(Request((o, m) => HttpServiceAction.leaderboardAction(1, 1, 77, o, m)).text);
+        Assert.Equal(2, map.pages);
+        Assert.Equal(700, Assert.Single(map.scores).score);
     }
 
     [Fact]

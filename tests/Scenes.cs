@@ -1,0 +1,83 @@
+using RG.CGUI;
+using UnityEngine;
+
+// Scenes and prefabs as the game's Unity scene files would hold them, built for the tests.
+public static class Scenes {
+    public static Texture2D Tex(int width, int height) => new Texture2D(width, height);
+
+    public static void Boot() => FirstScene.Boot(FirstScene.GameManagerPrefab(), GameTest.Key);
+
+    // A widget on an object of its own, with a width by height texture at x, y from the top left.
+    public static T Widget<T>(string name, int width = 100, int height = 50, float x = 0, float y = 0, bool manualDraw = true, GameObject parent = null) where T : BaseWidget {
+        GameObject g = new GameObject(name);
+        if (parent != null) g.transform.parent = parent.transform;
+        T widget = g.AddComponent<T>();
+        widget.manualDraw = manualDraw;
+        if (widget is Widget textured) {
+            textured.texture = Tex(width, height);
+            textured.horizontalAlignment = WidgetHorizontalAlignment.LEFT;
+            textured.offset = new Vector2(x, y);
+        }
+        return widget;
+    }
+
+    public static ButtonWidget Button(GameObject target, string method, float x, float y) {
+        ButtonWidget button = Widget<ButtonWidget>(method, 100, 50, x, y);
+        button.target = target;
+        button.method = method;
+        return button;
+    }
+
+    public static MainMenuGUI MainMenu(MainMenuGUI.MainMenuState state) {
+        Boot();
+        new GameObject("WidgetManager").AddComponent<WidgetManager>();
+        GameObject root = new GameObject("MainMenu");
+        root.active = false;
+        MainMenuGUI menu = root.AddComponent<MainMenuGUI>();
+        menu.state = state;
+        menu.skin = new GUISkin();
+        foreach (string style in new[] { "campaign button", "options button", "leaderboard button", "credits button", "male", "female", "delete" })
+            menu.skin.GetStyle(style).normal.background = Tex(267, 60);
+        menu.background = root.AddComponent<GUITexture>();
+        menu.logo = Tex(400, 100);
+        menu.profilesMenu = Widget<ProfilesMenu>("profiles");
+        menu.profilesMenu.skin = menu.skin;
+        menu.profilesMenu.header = Tex(1024, 100);
+        menu.enterNameMenu = Widget<EnterNameMenu>("name");
+        menu.enterNameMenu.mainMenu = menu;
+        menu.choosePilotMenu = Widget<ChoosePilotMenu>("pilot");
+        menu.choosePilotMenu.mainMenu = menu;
+        menu.choosePilotMenu.enterNameMenu = menu.enterNameMenu;
+        menu.levelSelect = root.AddComponent<LevelSelect>();
+        menu.optionsMenu = Options();
+        menu.leaderboard = Widget<Leaderboard>("leaderboard", manualDraw: false);
+        menu.gameCenter = Button(root, "activateGameCenter", 900, 700);
+        menu.closeProfileBackground = Widget<Widget>("close background", 100, 50, 0, 700);
+        menu.closeProfileButton = Button(root, "closeProfile", 0, 700);
+        root.active = true;
+        return menu;
+    }
+
+    // The options widget with its two sliders (bars at 100, 100 and 100, 200) and control choices.
+    public static OptionsMenu Options() {
+        GameObject g = new GameObject("options");
+        g.active = false;
+        SliderWidget music = Slider(g, 100), sound = Slider(g, 200);
+        Widget joystick = Widget<Widget>("joystick", parent: g), drag = Widget<Widget>("drag", parent: g);
+        OptionsMenu options = g.AddComponent<OptionsMenu>();
+        options.texture = Tex(600, 400);
+        options.musicSlider = music;
+        options.soundSlider = sound;
+        options.joystick = joystick;
+        options.drag = drag;
+        g.active = true;
+        return options;
+    }
+
+    static SliderWidget Slider(GameObject parent, float y) {
+        SliderWidget slider = Widget<SliderWidget>("slider", 200, 20, 100, y, parent: parent);
+        slider.sliderBar = Tex(200, 20);
+        slider.sliderThumb = slider.zeroPercent = slider.maxPercent = Tex(20, 20);
+        return slider;
+    }
+}
