@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using RG.CGUI;
 using UnityEngine;
 
@@ -79,5 +80,42 @@ public static class Scenes {
         slider.sliderBar = Tex(200, 20);
         slider.sliderThumb = slider.zeroPercent = slider.maxPercent = Tex(20, 20);
         return slider;
+    }
+
+    // The GameManager prefab with five fighters (shield hit points 1 to 5), an enemy, and the
+    // weapons: 0 the enemies' gun, then laser and beam at levels 0, 1 and 2.
+    public static GameObject GameManagerPrefab() {
+        GameObject prefab = FirstScene.GameManagerPrefab();
+        GameManager manager = prefab.GetComponent<GameManager>();
+        manager.Fighters = new Fighter[5];
+        for (int i = 0; i < 5; i++) manager.Fighters[i] = FighterPrefab(i + 1);
+        GameObject enemy = EngineHost.Prefab("enemy");
+        enemy.AddComponent<Collider>().size = new Vector3(10, 10, 10);
+        enemy.AddComponent<Enemy>();
+        manager.enemies = new[] { enemy };
+        List<WeaponMetadata> weapons = new List<WeaponMetadata> { new WeaponMetadata { className = "enemy gun", shot = Shot() } };
+        foreach (string weapon in new[] { "laser", "beam" })
+            for (int level = 0; level < 3; level++) weapons.Add(new WeaponMetadata { className = weapon, weaponLevel = level, shot = Shot(), fireRate = 0.2f });
+        manager.weapons = weapons.ToArray();
+        return prefab;
+    }
+
+    static GameObject Shot() {
+        GameObject shot = EngineHost.Prefab("shot");
+        shot.AddComponent<Collider>().size = new Vector3(2, 2, 2);
+        shot.AddComponent<Weapon>().Damage = 1;
+        shot.AddComponent<TimedDestroy>().time = 3;
+        return shot;
+    }
+
+    static Fighter FighterPrefab(float shieldHitPoints) {
+        GameObject ship = EngineHost.Prefab("fighter" + shieldHitPoints);
+        ship.AddComponent<Collider>().size = new Vector3(10, 10, 10);
+        Fighter fighter = ship.AddComponent<Fighter>();
+        fighter.shieldHitPoints = shieldHitPoints;
+        fighter.shipRegeneration = shieldHitPoints / 10;
+        fighter.model = new GameObject("model");
+        fighter.model.transform.parent = ship.transform;
+        return fighter;
     }
 }

@@ -1,0 +1,119 @@
+using RealmGames;
+using RG.CGUI;
+using UnityEngine;
+using Xunit;
+
+public class HangarTests : GameTest {
+    static StatsWidget Hangar() {
+        FirstScene.Boot(Scenes.GameManagerPrefab(), Key);
+        GameObject select = new GameObject("WeaponSelect");
+        GameObject stats = new GameObject("Stats");
+        stats.active = false;
+        WeaponSelectHandler weapons = select.AddComponent<WeaponSelectHandler>();
+        weapons.statsScreen = stats;
+        StatsWidget widget = stats.AddComponent<StatsWidget>();
+        widget.weaponSelect = weapons;
+        widget.turnTable = stats.AddComponent<TurnTable>();
+        widget.turnTable.position = new Vector3(0, 0, 50);
+        widget.confirmButton = FirstScene.Control<GUIButton>(stats, "confirm", 0, 0, "OnConfirmButton");
+        FirstScene.Control<GUIButton>(stats, "next", 0, 50, "onNextFighter");
+        FirstScene.Control<GUIButton>(stats, "previous", 0, 100, "onPrevFighter");
+        FirstScene.Control<GUIButton>(stats, "back", 0, 150, "OnBackButton");
+        widget.shield = FirstScene.Control<GUIProgressBar>(stats, "shield", 0, 0);
+        widget.regen = FirstScene.Control<GUIProgressBar>(stats, "regen", 0, 0);
+        widget.loading = FirstScene.Control<GUILoopingImage>(stats, "busy", 0, 0);
+        widget.loadingWindow = FirstScene.Control<GUILib.GUIWindow>(stats, "window", 0, 0);
+        widget.normalUnlock = new GameObject("normal lock");
+        widget.hardUnlock = new GameObject("hard lock");
+        EngineHost.Frame();
+        return widget;
+    }
+
+    static void Press(float y) {
+        EngineHost.Click(10, y + 10);
+        EngineHost.Frame();
+    }
+
+    [Fact]
+    public void TheHangarPicksWeaponsAndAFighterThenLeadsToTheLevelSelect() {
+        Profile profile = ProfileManager.ActiveProfile;
+        profile.machine.purchased = profile.pulse.purchased = true;
+        StatsWidget stats = Hangar();
+        Assert.True(Shown("laser") && Shown("machine gun") && !Shown("plasma") && !Shown("beam"));
+        EngineHost.Click(420, 160);
+        EngineHost.Frame(2);
+        Assert.True(Shown("beam") && Shown("pulse") && !Shown("missile") && !Shown("laser"));
+        EngineHost.Click(420, 160);
+        EngineHost.Frame(2);
+        Assert.Equal("machine gun", profile.Primary.className);
+        Assert.Equal("pulse", profile.Secondary.className);
+        Assert.True(Shown("confirm"));
+
+        Press(50);
+        Fighter preview = stats.selectedFighter;
+        Assert.Equal(2, preview.shieldHitPoints);
+        Assert.Equal(2, stats.shield.progressValue);
+        EngineHost.RunSeconds(1);
+        Assert.Equal(new Vector3(0, 0, 50), preview.transform.position);
+        Assert.NotEqual(Quaternion.Euler(20, 180, 0), preview.transform.rotation);
+
+        Press(0);
+        Assert.Equal("levelselect", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void FightersWrapAroundAndUnlockWithTheDifficulty() {
+        LoginResponse login = CreateAndLogIn(Name("Ace"), "pw");
+        Request((o, m) => HttpServiceAction.updateProfileAction(login.Session, 0, 1, o, m));
+        ProfileManager.ActiveProfile = new Profile("ace", false) { session = login.Session };
+        StatsWidget stats = Hangar();
+        stats.gameObject.SetActiveRecursively(true);
+        Assert.True(EngineHost.RunUntil(() => !stats.loading.enabled));
+        float[] expected = { 2, 3, 4, 5, 1, 5 };
+        bool[] open = { true, true, true, false, true, false };
+        for (int i = 0; i < expected.Length; i++) {
+            Press(i < 5 ? 50 : 100);
+            Assert.Equal(expected[i], stats.selectedFighter.shieldHitPoints);
+            Assert.Equal(open[i], stats.confirmButton.enabled);
+            Assert.Equal(!open[i], stats.hardUnlock.active);
+        }
+
+        Press(150);
+        Assert.False(stats.gameObject.active);
+        EngineHost.Frame();
+        Assert.True(Shown("laser"));
+    }
+
+    [Fact]
+    public void TheLevelSelectShowsEachShippedLevelAndStartsAnUnlockedOne() {
+        PlayerPrefs.SetInt("campaign_level", 1);
+        Scenes.MainMenu(MainMenuGUI.MainMenuState.LEVEL_SELECT);
+        EngineHost.Frame();
+        Assert.True(Shown("Mission 1") && Shown("Mission 2") && Shown("Mission 3 (locked)") && Shown("Mission 10 (locked)"));
+        EngineHost.Click(400, 210);
+        EngineHost.Frame();
+        Assert.Equal("", Application.loadedLevelName);
+        EngineHost.Click(400, 160);
+        EngineHost.Frame();
+        Assert.Equal("level", Application.loadedLevelName);
+        Assert.Equal(1, GameManager.Instance.SelectedLevel.LevelIndex);
+    }
+
+    [Fact]
+    public void TheCampaignGrowsByOneAtMostAndTheTenthMissionRaisesTheDifficulty() {
+        Profile profile = new Profile("ace", true);
+        profile.UpdateCampaignLevel(0, 0);
+        profile.UpdateCampaignLevel(0, 0);
+        profile.UpdateCampaignLevel(5, 0);
+        Assert.Equal(2, profile.CampaignLevel);
+        profile.CampaignLevel = 9;
+        profile.UpdateCampaignLevel(9, 0);
+        Assert.Equal(0, profile.CampaignLevel);
+        Assert.Equal(1, profile.Difficulty);
+        profile.UpdateCampaignLevel(0, 0);
+        profile.UpdateCampaignLevel(9, 0);
+        Assert.Equal(0, profile.CampaignLevel);
+        Assert.Equal(1, profile.Difficulty);
+        Assert.Equal(1, PlayerPrefs.GetInt("difficulty", 0));
+    }
+}
