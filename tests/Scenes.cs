@@ -94,6 +94,7 @@ public static class Scenes {
         enemy.AddComponent<Enemy>();
         manager.enemies = new[] { enemy };
         List<WeaponMetadata> weapons = new List<WeaponMetadata> { new WeaponMetadata { className = "enemy gun", shot = Shot() } };
+        weapons[0].shot.layer = 11;
         foreach (string weapon in new[] { "laser", "beam" })
             for (int level = 0; level < 3; level++) weapons.Add(new WeaponMetadata { className = weapon, weaponLevel = level, shot = Shot(), fireRate = 0.2f });
         manager.weapons = weapons.ToArray();
@@ -117,5 +118,46 @@ public static class Scenes {
         fighter.model = new GameObject("model");
         fighter.model.transform.parent = ship.transform;
         return fighter;
+    }
+
+    // Scene "level" with the camera, the map and the HUD, and the resources that a level uses. The
+    // hangar and the level select have chosen the first fighter and the level of that index; xml,
+    // when given, stands in for that level's file.
+    public static GameManager StartLevel(int index, string xml = null) {
+        GameObject prefab = GameManagerPrefab();
+        EngineHost.RegisterScene("level", () => {
+            FirstScene.Boot(prefab, GameTest.Key);
+            GameObject camera = new GameObject("camera");
+            camera.AddComponent<Camera>();
+            camera.AddComponent<PlayerCamera>();
+            new GameObject("map").AddComponent<MapManager>();
+            GameObject hud = new GameObject("hud");
+            InGameHUD bars = hud.AddComponent<InGameHUD>();
+            bars.shields = hud.AddComponent<ShieldsProgressBar>();
+            bars.special = hud.AddComponent<SpecialWeaponProgressBar>();
+            bars.shields.textureFull = bars.shields.textureEmpty = bars.special.textureFull = bars.special.textureEmpty = Tex(200, 20);
+        });
+        if (xml != null) EngineHost.RegisterResource(GameManager.LevelResource(index), new TextAsset(xml));
+        GameObject summary = EngineHost.Prefab("MissionFailed");
+        MissionFailed mission = summary.AddComponent<MissionFailed>();
+        mission.kills = FirstScene.Control<GUIProgressBar>(summary, "kills", 0, 0);
+        mission.score = FirstScene.Control<GUILabel>(summary, "score", 0, 0);
+        mission.bonus = FirstScene.Control<GUILabel>(summary, "time", 0, 0);
+        mission.difficulty = FirstScene.Control<GUILabel>(summary, "difficulty", 0, 0);
+        FirstScene.Control<GUIButton>(summary, "done", 0, 700, "OnLevelCompleteButton");
+        EngineHost.RegisterResource("MissionFailed", summary);
+        GameObject powerup = EngineHost.Prefab("EnemyPowerup");
+        powerup.AddComponent<PowerUp>();
+        powerup.AddComponent<Rigidbody>();
+        EngineHost.RegisterResource("EnemyPowerup", powerup);
+        foreach (string text in new[] { "HealthPickupText", "SpecialPickupText", "turret" }) EngineHost.RegisterResource(text, EngineHost.Prefab(text));
+
+        FirstScene.Boot(prefab, GameTest.Key);
+        GameManager manager = GameManager.Instance;
+        manager.SelectFighter(manager.Fighters[0]);
+        manager.SelectedLevel = new Level(index);
+        Application.LoadLevel("level");
+        EngineHost.Frame();
+        return manager;
     }
 }

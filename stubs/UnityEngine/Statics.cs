@@ -58,7 +58,8 @@ namespace UnityEngine {
     }
 
     public class TextAsset : Object {
-        public string text { get; internal set; }
+        public TextAsset(string text) => this.text = text;
+        public string text { get; }
     }
 
     // Objects the host registered under the name, else a text file under the Resources folder.
@@ -67,7 +68,7 @@ namespace UnityEngine {
             if (EngineHost.resources.TryGetValue(path, out Object registered)) return registered;
             string full = Path.Combine(EngineHost.ResourcesPath, path), dir = Path.GetDirectoryName(full);
             string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(full) + ".*").FirstOrDefault() : null;
-            return file == null ? null : new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
+            return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
         }
     }
 
