@@ -65,6 +65,26 @@ public class LevelTests : GameTest {
     }
 
     [Fact]
+    public void MusicSoundSetAIInstantiateAndClearEnemyTriggersDoTheirWork() {
+        foreach (string clip in new[] { "theme", "boom" }) EngineHost.RegisterResource(clip, new AudioClip { name = clip });
+        Scenes.StartLevel(0, @"<level><ai id='3'><command mode='move_for_seconds' vy='60' time='9'/></ai>
+            <trigger><spawn/><music id='theme'/></trigger>
+            <trigger position='10'><root z='300'/><enemy t='0' x='50'/>
+              <enemy t='0' hp='2'><onhealth hp='1'><setai id='3'/><sound id='boom'/></onhealth>
+                <ondestroy><instantiate name='turret' x='5'/><clearenemy/></ondestroy></enemy></trigger></level>");
+        Enemy enemy = System.Array.Find(Wave(), e => e.transform.position.x == 0);
+        Assert.Contains("Audio: play theme", EngineHost.Log);
+        enemy.takeDamage(1);
+        Assert.Contains("Audio: play boom at (0.0, 0.0, 0.0)", EngineHost.Log);
+        EngineHost.RunSeconds(0.5f);
+        Assert.Equal(30, enemy.transform.position.y, 1.5);
+        enemy.takeDamage(1);
+        EngineHost.Frame();
+        Assert.Equal(0, Count<Enemy>());
+        Assert.Equal(new Vector3(5, 0, 0), ((GameObject)System.Array.Find(Object.FindObjectsOfType(typeof(GameObject)), o => o.name == "turret(Clone)")).transform.position);
+    }
+
+    [Fact]
     public void EnemiesMoveByTheirAIAndLoopFromTheResetIndex() {
         Scenes.StartLevel(0, Triggers);
         Enemy enemy = Wave()[0];
