@@ -28,7 +28,7 @@ namespace UnityEngine.SocialPlatforms {
         void Authenticate(Action<bool> callback);
     }
 
-    public enum UserState { Online, OnlineAndAway, OnlineAndBusy, Offline, Playing }
+    public enum UserState { Online }
 
     public interface IUserProfile {
         string userName { get; }
