@@ -10,8 +10,8 @@ public class HangarTests : GameTest {
         GameObject stats = new GameObject("Stats");
         stats.active = false;
         WeaponSelectHandler weapons = select.AddComponent<WeaponSelectHandler>();
-        weapons.statsScreen = stats;
         StatsWidget widget = stats.AddComponent<StatsWidget>();
+        weapons.statsScreen = widget;
         widget.weaponSelect = weapons;
         widget.turnTable = stats.AddComponent<TurnTable>();
         widget.turnTable.position = new Vector3(0, 0, 50);
@@ -48,6 +48,7 @@ public class HangarTests : GameTest {
         Assert.Equal("machine gun", profile.Primary.className);
         Assert.Equal("pulse", profile.Secondary.className);
         Assert.True(Shown("confirm"));
+        Assert.Equal(1, stats.selectedFighter.shieldHitPoints);
 
         Press(50);
         Fighter preview = stats.selectedFighter;
@@ -82,6 +83,12 @@ public class HangarTests : GameTest {
         Assert.False(stats.gameObject.active);
         EngineHost.Frame();
         Assert.True(Shown("laser"));
+        for (int i = 0; i < 2; i++) {
+            EngineHost.Click(420, 110);
+            EngineHost.Frame(2);
+        }
+        Assert.Equal(5, stats.selectedFighter.shieldHitPoints);
+        Assert.True(stats.hardUnlock.active && !stats.normalUnlock.active);
     }
 
     [Fact]

@@ -36,7 +36,7 @@ public class OptionsTests : GameTest {
         EngineHost.Frame();
         Assert.True(manager.FpsCounterEnabled);
         Assert.True(manager.HighQualityShaders);
-        Assert.Contains(EngineHost.Drawn, s => s.StartsWith("FPS: "));
+        Assert.Contains("FPS: 60", EngineHost.Drawn);
     }
 
     [Fact]

@@ -55,9 +55,12 @@ public class ProfileScreenTests : GameTest {
             Assert.Equal(scenes[i], Application.loadedLevelName);
         }
         Application.LoadLevel("main");
+        ProfileManager.ActiveProfile.UpdateCampaignLevel(0, 0);
         EngineHost.Click(310, 310);
         EngineHost.Frame();
         Assert.Contains("Application.Quit", EngineHost.Log);
+        EngineHost.Reset(Application.persistentDataPath);
+        Assert.Equal(1, PlayerPrefs.GetInt("campaign_level", 0));
     }
 
     static ProfileMenuHandler ProfileScreen() {

@@ -109,6 +109,7 @@ public class SceneScriptTests : GameTest {
 
     [Fact]
     public void TheLoginWindowSlidesInItsButtonsLoadScenesAndATouchSelects() {
+        Scenes.LevelScene(0);
         Camera(new Vector3(0, 0, -10));
         GameObject window = new GameObject("window");
         window.active = false;
@@ -134,6 +135,8 @@ public class SceneScriptTests : GameTest {
         EngineHost.Click(100, 220);
         EngineHost.Frame();
         Assert.Equal("level", Application.loadedLevelName);
+        Assert.Equal("Mission 1", GameManager.Instance.SelectedLevel.Name);
+        Assert.Equal(1, GameManager.Instance.Player.Fighter.shieldHitPoints);
     }
 
     [Fact]
@@ -164,6 +167,22 @@ public class SceneScriptTests : GameTest {
         Assert.Equal(2, AnimationUtility.FadeIn(logo, 1.99f, 2));
         Assert.Equal(1.5f + EngineHost.DeltaTime, AnimationUtility.FadeOut(logo, 1.5f, 2), 3);
         Assert.Equal(Color.red, GUI.color);
-        Assert.False(MessageBox.Show("Quit?"));
+    }
+
+    class Asker : MonoBehaviour {
+        public bool answer;
+        void OnGUI() => answer = MessageBox.Show("Quit?");
+    }
+
+    [Fact]
+    public void AMessageBoxShowsItsTextAndAnswersTrueInThePassItsButtonIsPressed() {
+        Asker asker = new GameObject("asker").AddComponent<Asker>();
+        EngineHost.Frame();
+        Assert.True(Shown("Quit?") && Shown("OK") && !asker.answer);
+        EngineHost.Click(512, 424);
+        EngineHost.Frame();
+        Assert.True(asker.answer);
+        EngineHost.Frame();
+        Assert.False(asker.answer);
     }
 }

@@ -120,10 +120,9 @@ public static class Scenes {
         return fighter;
     }
 
-    // Scene "level" with the camera, the map and the HUD, and the resources that a level uses. The
-    // hangar and the level select have chosen the first fighter and the level of that index; xml,
-    // when given, stands in for that level's file.
-    public static GameManager StartLevel(int index, string xml = null) {
+    // Scene "level" with the camera, the map and the HUD, and the resources that a level uses; xml,
+    // when given, stands in for the file of the level of that index.
+    public static void LevelScene(int index, string xml = null) {
         GameObject prefab = GameManagerPrefab();
         EngineHost.RegisterScene("level", () => {
             FirstScene.Boot(prefab, GameTest.Key);
@@ -153,6 +152,11 @@ public static class Scenes {
         foreach (string text in new[] { "HealthPickupText", "SpecialPickupText", "turret" }) EngineHost.RegisterResource(text, EngineHost.Prefab(text));
 
         FirstScene.Boot(prefab, GameTest.Key);
+    }
+
+    // The hangar and the level select have chosen the first fighter and the level of that index.
+    public static GameManager StartLevel(int index, string xml = null) {
+        LevelScene(index, xml);
         GameManager manager = GameManager.Instance;
         manager.SelectFighter(manager.Fighters[0]);
         manager.SelectedLevel = new Level(index);

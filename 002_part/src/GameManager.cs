@@ -96,7 +96,9 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	private void startLevel() {
-		SelectedLevel = new Level(SelectedLevel.LevelIndex);
+		// Until the player chooses, the first level and the first fighter.
+		SelectedLevel = new Level(SelectedLevel == null ? 0 : SelectedLevel.LevelIndex);
+		if (selectedFighter == null) selectedFighter = Fighters[0];
 		SelectedLevel.Load((Resources.Load(LevelResource(SelectedLevel.LevelIndex)) as TextAsset).text);
 		
 		Profile profile = ProfileManager.ActiveProfile;
@@ -135,7 +137,7 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	void OnGUI() {
-		if (FpsCounterEnabled) GUI.Label(new Rect(10, 10, 100, 20), "FPS: " + (int)(1 / Time.deltaTime));
+		if (FpsCounterEnabled) GUI.Label(new Rect(10, 10, 100, 20), "FPS: " + Mathf.RoundToInt(1 / Time.deltaTime));
 		if (dialogTime > 0) GUI.Label(dialogRect, dialog);
 	}
 	

@@ -7,7 +7,7 @@ namespace RealmGames {
 	/// choice again.
 	/// </summary>
 	public class WeaponSelectHandler : MonoBehaviour {
-		public GameObject statsScreen;
+		public StatsWidget statsScreen;
 		
 		private bool choosingSecondary = false;
 		
@@ -36,7 +36,8 @@ namespace RealmGames {
 			}
 			profile.secondaryWeapon = weapon.className;
 			gameObject.SetActiveRecursively(false);
-			statsScreen.SetActiveRecursively(true);
+			statsScreen.gameObject.SetActiveRecursively(true);
+			statsScreen.reset();
 		}
 	}
 }

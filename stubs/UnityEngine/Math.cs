@@ -91,6 +91,7 @@ namespace UnityEngine {
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0, 1);
         public static float Abs(float v) => MathF.Abs(v);
+        public static int RoundToInt(float v) => (int)MathF.Round(v);
         public static float Tan(float v) => MathF.Tan(v);
     }
 

@@ -32,7 +32,8 @@ namespace UnityEngine {
         public static void ExternalEval(string script) => Debug.Log("ExternalEval: " + script);
         public static void ExternalCall(string functionName, params object[] args) => Debug.Log("ExternalCall: " + functionName + "(" + string.Join(", ", args) + ")");
         public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
-        public static void Quit() => Debug.Log("Application.Quit");
+        // As the player does on quitting, the preferences are written to disk.
+        public static void Quit() { Debug.Log("Application.Quit"); PlayerPrefs.Save(); }
         public static string dataPath => AppContext.BaseDirectory;
         public static string persistentDataPath => EngineHost.PersistentDataPath;
         public static bool isEditor => false;
