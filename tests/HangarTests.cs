@@ -34,17 +34,21 @@ public class HangarTests : GameTest {
         EngineHost.Frame();
     }
 
+    // Clicks the weapon select's button at y: the first spans 100 to 145, the second 150 to 195.
+    static void Pick(float y) {
+        EngineHost.Click(420, y);
+        EngineHost.Frame(2);
+    }
+
     [Fact]
     public void TheHangarPicksWeaponsAndAFighterThenLeadsToTheLevelSelect() {
         Profile profile = ProfileManager.ActiveProfile;
         profile.machine.purchased = profile.pulse.purchased = true;
         StatsWidget stats = Hangar();
         Assert.True(Shown("laser") && Shown("machine gun") && !Shown("plasma") && !Shown("beam"));
-        EngineHost.Click(420, 160);
-        EngineHost.Frame(2);
+        Pick(160);
         Assert.True(Shown("beam") && Shown("pulse") && !Shown("missile") && !Shown("laser"));
-        EngineHost.Click(420, 160);
-        EngineHost.Frame(2);
+        Pick(160);
         Assert.Equal("machine gun", profile.Primary.className);
         Assert.Equal("pulse", profile.Secondary.className);
         Assert.True(Shown("confirm"));
@@ -83,10 +87,8 @@ public class HangarTests : GameTest {
         Assert.False(stats.gameObject.active);
         EngineHost.Frame();
         Assert.True(Shown("laser"));
-        for (int i = 0; i < 2; i++) {
-            EngineHost.Click(420, 110);
-            EngineHost.Frame(2);
-        }
+        Pick(110);
+        Pick(110);
         Assert.Equal(5, stats.selectedFighter.shieldHitPoints);
         Assert.True(stats.hardUnlock.active && !stats.normalUnlock.active);
     }
