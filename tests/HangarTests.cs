@@ -44,6 +44,7 @@ public class HangarTests : GameTest {
     public void TheHangarPicksWeaponsAndAFighterThenLeadsToTheLevelSelect() {
         Profile profile = ProfileManager.ActiveProfile;
         profile.machine.purchased = profile.pulse.purchased = true;
+        profile.Difficulty = 1;
         StatsWidget stats = Hangar();
         Assert.True(Shown("laser") && Shown("machine gun") && !Shown("plasma") && !Shown("beam"));
         Pick(160);
@@ -55,9 +56,10 @@ public class HangarTests : GameTest {
         Assert.Equal(1, stats.selectedFighter.shieldHitPoints);
 
         Press(50);
+        Press(50);
         Fighter preview = stats.selectedFighter;
-        Assert.Equal(2, preview.shieldHitPoints);
-        Assert.Equal(2, stats.shield.progressValue);
+        Assert.Equal(3, preview.shieldHitPoints);
+        Assert.Equal(3, stats.shield.progressValue);
         EngineHost.RunSeconds(1);
         Assert.Equal(new Vector3(0, 0, 50), preview.transform.position);
         Assert.NotEqual(Quaternion.Euler(20, 180, 0), preview.transform.rotation);
@@ -124,5 +126,8 @@ public class HangarTests : GameTest {
         Assert.Equal(0, profile.CampaignLevel);
         Assert.Equal(1, profile.Difficulty);
         Assert.Equal(1, PlayerPrefs.GetInt("difficulty", 0));
+        profile.Difficulty = 2;
+        profile.UpdateCampaignLevel(9, 2);
+        Assert.Equal(2, profile.Difficulty);
     }
 }

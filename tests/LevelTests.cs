@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -32,6 +33,20 @@ public class LevelTests : GameTest {
         Assert.Equal(100, manager.PlayerScore);
         Assert.Equal(1, Count<Enemy>());
         Assert.True(Find<Enemy>().transform.position.z < 240);
+    }
+
+    [Fact]
+    public void ALevelReadsItsDecimalsWhateverTheMachinesCulture() {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try {
+            Player player = Scenes.StartLevel(0, "<level><trigger><spawn x='1.5'/><camera speed='2.5'/></trigger></level>").Player;
+            EngineHost.Frame();
+            Assert.Equal(1.5f, player.transform.position.x);
+            Assert.Equal(2.5f, player.velocity.z);
+        } finally {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     const string Triggers = @"<level>

@@ -24,7 +24,7 @@ public class MenuTests : GameTest {
     }
 
     [Fact]
-    public void TheProfileListPicksAProfileAndItsDeleteWindowCloses() {
+    public void TheProfileListPicksAProfileAndItsDeleteWindowCancelsOrDeletes() {
         ProfileManager.ActiveProfile = new Profile("Ace", true);
         Scenes.MainMenu(State.SELECT_PROFILE);
         EngineHost.Frame();
@@ -33,14 +33,15 @@ public class MenuTests : GameTest {
         EngineHost.Click(600, 130);
         EngineHost.Frame(2);
         Assert.True(Shown("Delete Ace ?"));
-        EngineHost.Click(400, 420);
-        EngineHost.Frame(2);
-        Assert.False(Shown("Delete Ace ?"));
-        EngineHost.Click(600, 130);
-        EngineHost.Frame(2);
         EngineHost.Click(450, 420);
         EngineHost.Frame(2);
         Assert.False(Shown("Delete Ace ?"));
+        Assert.True(Shown("Ace"));
+        EngineHost.Click(600, 130);
+        EngineHost.Frame(2);
+        EngineHost.Click(400, 420);
+        EngineHost.Frame(2);
+        Assert.False(Shown("Delete Ace ?") || Shown("Ace"));
 
         EngineHost.Click(300, 130);
         EngineHost.Frame();

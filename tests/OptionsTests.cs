@@ -60,7 +60,9 @@ public class OptionsTests : GameTest {
         Assert.False(options.drag.widgetEnabled);
         options.gameObject.SendMessage("OnDragButton");
         Assert.True(options.drag.widgetEnabled);
+        options.gameObject.SendMessage("OnJoystickButton");
         options.gameObject.SendMessage("OnSaveButton");
+        Assert.Equal(ControlType.JOYSTICK, GameManager.Instance.controlType);
         Assert.Equal("main", Application.loadedLevelName);
     }
 }

@@ -56,7 +56,9 @@ public class AnimatedGui : MonoBehaviour
             // Each frame moves a share of the remaining distance, so motion eases out. The 0.5
             // margin ends the slide. The >= test works because the target always lies to the
             // right.
-            currentPos.x = Mathf.Lerp(currentPos.x, targetPos.x, Time.deltaTime * interp);
+            // OnGUI runs for several events a frame, so the step is taken on the repaint alone.
+            if (Event.current.type == EventType.Repaint)
+                currentPos.x = Mathf.Lerp(currentPos.x, targetPos.x, Time.deltaTime * interp);
             if (currentPos.x >= targetPos.x - 0.5f) // arbitrary.
             {
                 // Finish animation:

@@ -12,6 +12,9 @@ public class AnimatedWidget : Widget {
 	public override void WidgetUpdate ()
 	{
 		GUI.DrawTexture(this.bounds, texture);
+		// OnGUI runs for several events a frame, so the frame's time counts on its repaint alone.
+		if(Event.current.type != EventType.Repaint)
+			return;
 		currentDelta += Time.deltaTime;
 		
 		// Advances by whole frames elapsed and drops the leftover time. At 30 fps, a frame changes

@@ -284,7 +284,7 @@ public class Level : XmlStructure {
 	
 	private Trigger loadCamera( XmlNode node )
 	{
-		float s = float.Parse( node.Attributes["speed"].Value );
+		float s = float.Parse( node.Attributes["speed"].Value, System.Globalization.CultureInfo.InvariantCulture );
 		float h = getFloatAttrib("height", node, 150);
 		float wh = getFloatAttrib("wanted_height", node, 150);
 		return new CameraTrigger(s, h, wh);

@@ -68,7 +68,7 @@ public class LightningBolt : MonoBehaviour
 			}
 			else
 			{
-				position = Vector3.Slerp(this.transform.position, this.target.position, this.oneOverZigs * (float)i);
+				position = Vector3.Lerp(this.transform.position, this.target.position, this.oneOverZigs * (float)i);
 			}
             
 			Vector3 offset = new Vector3(this.noise.Noise(timex + position.x, timex + position.y, timex + position.z),

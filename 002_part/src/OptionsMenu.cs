@@ -13,14 +13,17 @@ public class OptionsMenu : Widget {
 	private float initialSound;
 
 	public void OnCancelButton() {
+		GameManager.Instance.GetMusicSource().volume = initialMusic;
+		GameManager.Instance.SetSoundFxVolume(initialSound);
 		Application.LoadLevel("main");
 	}
 	
 	 /// <summary>
-	 /// Save and cancel both go back to "main". Volume changes are already applied live in
-	 /// WidgetUpdate.
+	 /// Save and cancel both go back to "main". Volume changes are applied live in WidgetUpdate:
+	 /// save keeps them and sets the chosen control type, cancel restores the volumes.
 	 /// </summary>
 	 public void OnSaveButton() {
+		GameManager.Instance.controlType = joystick.widgetEnabled ? ControlType.JOYSTICK : ControlType.TOUCH_DRAG;
 		Application.LoadLevel("main");
 	}
 	/// <summary>

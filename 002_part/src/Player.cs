@@ -325,7 +325,7 @@ public class Player : GameEntity
         if (weapon==null || weapon.weaponType != WeaponType.ENEMY)
             return;
 
-        if(dead) return;
+        if(Invulnerable) return;
 
         takeDamage(weapon.Damage);
         weapon.playCollisionAudio();

@@ -84,8 +84,9 @@ public class Profile : IUserProfile
         {
             return;
         }
-        // Index 9 is the tenth mission.
-        if(index == 9 && difficulty == Difficulty)
+        // Index 9 is the tenth mission. EXPERT (2) is the highest difficulty, so there the win
+        // counts like any other.
+        if(index == 9 && difficulty == Difficulty && Difficulty < 2)
         { 
             // player won mission #10 on current difficulty level
             // reset current level and increase difficulty

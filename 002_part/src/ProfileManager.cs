@@ -89,9 +89,10 @@ public class ProfileManager
                 return;
             }
             XmlSerializer serializer = new XmlSerializer(typeof(ProfileManager));
-            StreamWriter writer = File.CreateText(ProfilePath); 
-            serializer.Serialize(writer, instance);
-            writer.Close();
+            using(StreamWriter writer = File.CreateText(ProfilePath))
+            {
+                serializer.Serialize(writer, instance);
+            }
         } 
         catch ( Exception e )
         {

@@ -102,8 +102,10 @@ public class ProfilesMenu : BaseWidget {
 		
 		GUI.Label(new Rect(10, 10, 225, 130), "Delete " + confirmDelete.name + " ?");
 		
-	    // Either button clears confirmDelete, which closes the dialog on the next frame.
+	    // Either button clears confirmDelete, which closes the dialog on the next frame. The list
+	    // holds only the active profile, so ok deletes that one.
 	    if(GUI.Button(new Rect(10, 100, 45,35), "ok")) {
+	    	ProfileManager.DeleteLoginProfile();
 	    	confirmDelete = null;
 	    }
 	    

@@ -29,7 +29,9 @@ public class ProgressBar : MonoBehaviour {
 			GUI.color = fadeColor;
 			// Alpha moves pulsingSpeed per second and reverses at 0 and 1, so at 0.1 one sweep
 			// takes 10 s.
-			fadeColor.a += fadeDirection * Time.deltaTime * pulsingSpeed;
+			// OnGUI runs for several events a frame, so alpha steps on the repaint alone.
+			if(Event.current.type == EventType.Repaint)
+				fadeColor.a += fadeDirection * Time.deltaTime * pulsingSpeed;
 			
 			if(fadeColor.a <= 0) {
 				fadeDirection = 1;

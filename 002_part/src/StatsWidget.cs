@@ -35,6 +35,7 @@ public class StatsWidget : MonoBehaviour
 		}
 		else
 		{
+			difficulty = ProfileManager.ActiveProfile.Difficulty;
 			loading.enabled = false;
 			loadingWindow.enabled = false;
 		}	

@@ -70,7 +70,7 @@ public abstract class XmlStructure {
 		float value;
 		try
 		{
-			value = float.Parse( node.Attributes[ name ].Value.ToString() );
+			value = float.Parse( node.Attributes[ name ].Value.ToString(), System.Globalization.CultureInfo.InvariantCulture );
 		}
 		catch
 		{

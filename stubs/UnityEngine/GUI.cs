@@ -54,6 +54,14 @@ namespace UnityEngine {
         public static void EndGroup() => Pop();
     }
 
+    // OnGUI runs once a frame here, as that frame's repaint.
+    public enum EventType { Repaint }
+
+    public class Event {
+        public static Event current { get; } = new Event();
+        public EventType type => EventType.Repaint;
+    }
+
     public class GUISkin : Object {
         readonly Dictionary<string, GUIStyle> styles = new Dictionary<string, GUIStyle>();
         public GUIStyle GetStyle(string styleName) => styles.TryGetValue(styleName, out GUIStyle s) ? s : styles[styleName] = new GUIStyle();

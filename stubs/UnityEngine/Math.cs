@@ -28,20 +28,9 @@ namespace UnityEngine {
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-        public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
         public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-        // Turns the direction from a to b and blends the lengths.
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t) {
-            t = Mathf.Clamp01(t);
-            float la = a.magnitude, lb = b.magnitude;
-            if (la < 1e-5f || lb < 1e-5f) return Lerp(a, b, t);
-            Vector3 na = a / la, nb = b / lb;
-            float dot = Mathf.Clamp(Dot(na, nb), -1, 1), angle = MathF.Acos(dot) * t;
-            Vector3 side = (nb - na * dot).normalized;
-            return (na * MathF.Cos(angle) + side * MathF.Sin(angle)) * (la + (lb - la) * t);
-        }
         internal Num.Vector3 Value => new Num.Vector3(x, y, z);
         internal static Vector3 From(Num.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
         public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
