@@ -50,7 +50,7 @@ public class Fighter : MonoBehaviour {
 		autoTurrets.Clear();
 	}
 	
-	public void SetBooterScale(float scale) {
+	public void SetBoosterScale(float scale) {
 		if (booster != null) booster.localScale = new Vector3(scale, scale, scale);
 	}
 	

@@ -240,16 +240,16 @@ public class Player : GameEntity
         {
             offsetZ += upDownSpeed * Time.deltaTime;
             offsetZ = Mathf.Clamp(offsetZ, minOffsetZ, maxOffsetZ);
-            Fighter.SetBooterScale(2f);
+            Fighter.SetBoosterScale(2f);
         }
         else if(input.GetYAxis() < -0.1f)// down
         {
             offsetZ -= upDownSpeed * Time.deltaTime;
             offsetZ = Mathf.Clamp(offsetZ, minOffsetZ, maxOffsetZ);
-            Fighter.SetBooterScale(1f);
+            Fighter.SetBoosterScale(1f);
         }
         else
-             Fighter.SetBooterScale(1f);
+             Fighter.SetBoosterScale(1f);
 
         if(input.GetXAxis() != 0.0f)// left and right                                      
         {

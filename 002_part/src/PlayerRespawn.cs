@@ -17,7 +17,7 @@ public class PlayerRespawn : MonoBehaviour
 		// The fly-in starts from a point offset by (100, 100, -100) from the player.
 		startPosition = player.transform.position + new Vector3(100,100,-100);
 		this.transform.position = startPosition;
-		this.GetComponent<Fighter>().SetBooterScale(2f);
+		this.GetComponent<Fighter>().SetBoosterScale(2f);
 		startTime = Time.time;
 	}
 	public void Update()
