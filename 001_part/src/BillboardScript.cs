@@ -4,6 +4,6 @@ public class BillboardScript : UnityEngine.MonoBehaviour {
     public void LateUpdate() {
         // Runs after Update so the facing uses the camera position from this frame, not one frame
         // behind.
-        this.transform.LookAt((UnityEngine.Camera.main as UnityEngine.Camera).transform.position, this.transform.up);
+        this.transform.LookAt(UnityEngine.Camera.main.transform.position, this.transform.up);
     }
 }

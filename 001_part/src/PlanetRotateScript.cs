@@ -7,6 +7,6 @@ public partial class PlanetRotateScript : UnityEngine.MonoBehaviour {
     public void Update() {
         // Speed is in degrees per second about the local up axis; speed 1 gives one full turn
         // every 360 seconds.
-        this.transform.Rotate(new UnityEngine.Vector3(UnityEngine.Vector3.up.x, UnityEngine.Vector3.up.y, UnityEngine.Vector3.up.z) * UnityEngine.Time.deltaTime * (float)(speed));
+        this.transform.Rotate(UnityEngine.Vector3.up * UnityEngine.Time.deltaTime * speed);
     }
 }
