@@ -278,8 +278,7 @@ public class Level : XmlStructure {
 	
 	private Trigger loadClearEnemy( XmlNode node )
 	{
-		ClearEnemyTrigger t = new ClearEnemyTrigger();
-		return t;
+		return new ClearEnemyTrigger();
 	}
 	
 	private Trigger loadCamera( XmlNode node )

@@ -37,7 +37,7 @@ public class LightningBolt : MonoBehaviour
 	private void Start()
 	{
 		// With zigs = 100 this is 0.01. With zigs = 0 it becomes infinity.
-		this.oneOverZigs = 1f / (float)zigs;
+		this.oneOverZigs = 1f / zigs;
 	}
     
 	private void Update()
@@ -64,11 +64,11 @@ public class LightningBolt : MonoBehaviour
 			{
 				// t runs from 0 to (zigs-1)/zigs, so with 100 zigs the last particle sits at t =
 				// 0.99, just short of the target.
-				position = Bezier3(this.transform.position, center, endMod, this.target.position, this.oneOverZigs * (float)i);
+				position = Bezier3(this.transform.position, center, endMod, this.target.position, this.oneOverZigs * i);
 			}
 			else
 			{
-				position = Vector3.Lerp(this.transform.position, this.target.position, this.oneOverZigs * (float)i);
+				position = Vector3.Lerp(this.transform.position, this.target.position, this.oneOverZigs * i);
 			}
             
 			Vector3 offset = new Vector3(this.noise.Noise(timex + position.x, timex + position.y, timex + position.z),
@@ -76,7 +76,7 @@ public class LightningBolt : MonoBehaviour
 			                             this.noise.Noise(timez + position.x, timez + position.y, timez + position.z));
             
 			// The jitter grows with i: zero at the source and close to scale at the far end.
-			position += (offset * this.scale * ((float)i * this.oneOverZigs));
+			position += (offset * this.scale * (i * this.oneOverZigs));
             
 			this.particles[i].position = position;
 		}

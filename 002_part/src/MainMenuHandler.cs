@@ -9,7 +9,7 @@ public class MainMenuHandler : MonoBehaviour {
 	public void Start() {
 	   	
 	   	// A userid of -1 means no account is logged in, so only the login button is enabled.
-	   	if(ProfileManager.ActiveProfile.userid != -1) {
+	   	if(ProfileManager.ActiveProfile.userid != Profile.INVALID_PROFILE_ID) {
 	   		logoutButton.enabled = true;
 	   		loginButton.enabled = false;
 	   		profilePicture.icon = ProfileManager.ActiveProfile.profileImage;

@@ -54,11 +54,9 @@ public class PowerUp : MonoBehaviour {
 		}
 		else
 		{
-			Vector3 playerPosition = player.transform.position;
-
 			// Outside attract range, the pickup first lines up vertically with the player. Life
 			// only runs down once it is within 2 units in y.
-			if( Mathf.Abs(playerPosition.y - transform.position.y) > 2	)
+			if( Mathf.Abs(player.transform.position.y - transform.position.y) > 2	)
 			{
 				// Lerp clamps t to 1. At speed 75 and 60 fps, t is about 1.25, so the pickup snaps
 				// to the row at once.

@@ -53,8 +53,7 @@ public class ProfileManager
 		get
 		{
 			// Returns a new one-element array on each call.
-			Profile[] profiles = { ActiveProfile };
-            return profiles;
+			return new Profile[] { ActiveProfile };
 		}
 	}
 	

@@ -49,7 +49,7 @@ public class ProfilesMenu : BaseWidget {
 	 	// The scroll view starts below the scaled header and fills the rest of the screen.
 	 	viewPosition = new Rect(0, header.height * KeepAspectScaleFactor, Screen.width, Screen.height - header.height * KeepAspectScaleFactor);
 	 	 
-	 	confirmDeleteRect = new Rect( (int)( (Screen.width - 250 ) / 2 ), (int)((Screen.height - 150) / 2), 250, 150);
+	 	confirmDeleteRect = new Rect( (Screen.width - 250 ) / 2, (Screen.height - 150) / 2, 250, 150);
 	 }
 
 	 public override void WidgetUpdate() {

@@ -39,7 +39,7 @@ public abstract class XmlStructure {
 		
 		try
 		{
-			value = node.Attributes[ name ].Value.ToString();
+			value = node.Attributes[ name ].Value;
 		}
 		catch{}
 		
@@ -70,7 +70,7 @@ public abstract class XmlStructure {
 		float value;
 		try
 		{
-			value = float.Parse( node.Attributes[ name ].Value.ToString(), System.Globalization.CultureInfo.InvariantCulture );
+			value = float.Parse( node.Attributes[ name ].Value, System.Globalization.CultureInfo.InvariantCulture );
 		}
 		catch
 		{
@@ -87,7 +87,7 @@ public abstract class XmlStructure {
 		
 		try
 		{
-			value = bool.Parse( node.Attributes[ name ].Value.ToString() );
+			value = bool.Parse( node.Attributes[ name ].Value );
 		}
 		catch
 		{
